@@ -1,0 +1,9 @@
+namespace Reliable.DataPersistence.Users.PermittedSystems
+{
+
+	public interface IRolesSystemsDataAccessor
+	{
+		System.Linq.IQueryable<Reliable.BusinessDomains.Users.PermittedSystems.ISystemInfo> GetRolesPermittedSystemsForUser(int userId);
+	}
+
+}
