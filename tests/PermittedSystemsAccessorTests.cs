@@ -66,7 +66,7 @@ namespace Reliable.Tests
 		[Fact]
 		public void RolesTakeThePlaceOfTheUsersRows()
 		{
-			roles = new[] { new SystemsInfoBasic { Id = 3 } }.AsQueryable();
+			roles = new[] { 3, 4, 5 }.Select(id => new SystemsInfoBasic { Id = id }).AsQueryable();
 			Assert.False(accessor.CheckIfUserHasAccessToSystem(1, 3, 1));
 			roles = new SystemsInfoBasic[0].AsQueryable();
 			Assert.True(accessor.CheckUserHasUnrestrictedAccess(1, 3));

@@ -115,7 +115,7 @@ namespace Reliable.DataPersistence.Users.PermittedSystems
 			}
 
 			return rolesAccess.Count() == 0
-				|| rolesAccess.Count() == siteSystemsAccessor.GetAllSystemsOnSite(siteId).Count();
+				|| siteSystemsAccessor.GetAllSystemsOnSite(siteId).All(sys => rolesAccess.Any(role => role.Id == sys.Id));
 		}
 
 		private bool IsAdminUser(int userId)
