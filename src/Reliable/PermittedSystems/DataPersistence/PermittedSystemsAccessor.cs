@@ -37,7 +37,7 @@ namespace Reliable.DataPersistence.Users.PermittedSystems
 			if (systemAccess == null)
 			{
 				systemAccess = databaseContext.SystemAccessMap
-					.Where(sysAcces => sysAcces.UserId == userId && sysAcces.SystemId != null)
+					.Where(sysAccess => sysAccess.UserId == userId && sysAccess.SystemId != null)
 					.Select(sa => new SystemsInfoBasic
 					{
 						Id = (int)sa.SystemId
@@ -59,7 +59,7 @@ namespace Reliable.DataPersistence.Users.PermittedSystems
 			if (systemAccess == null)
 			{
 				systemAccess = databaseContext.SystemAccessMap
-					.Where(sysAcces => sysAcces.UserId == userId && sysAcces.SystemId != null)
+					.Where(sysAccess => sysAccess.UserId == userId && sysAccess.SystemId != null)
 					.Select(sa => new SystemsInfoBasic
 					{
 						Id = (int)sa.SystemId
@@ -110,7 +110,7 @@ namespace Reliable.DataPersistence.Users.PermittedSystems
 			if (rolesAccess == null)
 			{
 				return databaseContext.SystemAccessMap
-					.Where(sysAcces => sysAcces.UserId == userId)
+					.Where(sysAccess => sysAccess.UserId == userId)
 					.Any() == false;
 			}
 
